@@ -17,6 +17,7 @@ using IXVEVO.UnifiedLogin.Storage;
 using System.Net;
 using ServerStack = IXVEVO.UnifiedLogin.Utilities.ServerStack;
 using HttpRequestHelper = IXVEVO.Omen.Core.Utilities.HttpRequestHelper;
+using Utility = IXVEVO.Omen.Core.Common.Utilities.Utility;
 using System.IdentityModel.Tokens.Jwt;
 using Microsoft.IdentityModel.Tokens;
 
