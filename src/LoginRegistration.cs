@@ -17,9 +17,7 @@ using IXVEVO.UnifiedLogin.Storage;
 using System.Net;
 using ServerStack = IXVEVO.UnifiedLogin.Utilities.ServerStack;
 using HttpRequestHelper = IXVEVO.Omen.Core.Utilities.HttpRequestHelper;
-using Utility = IXVEVO.Omen.Core.Common.Utilities.Utility;
 using System.IdentityModel.Tokens.Jwt;
-using Microsoft.IdentityModel.Tokens;
 
 namespace IXVEVO.Omen.Features.Services.Login.Management
 {
@@ -51,7 +49,7 @@ namespace IXVEVO.Omen.Features.Services.Login.Management
                 eventAggregator.GetEvent<LoginBannerReady>().Publish();
                 // With ConfigureAwait(false), the rest of the method may continue on a thread-pool
                 // thread, including the later event publish.
-                await IXVEVO.Omen.Core.Analytics.Analytics.IsEmbargoAsync().ConfigureAwait(false);
+                await Analytics.IsEmbargoAsync().ConfigureAwait(false);
 
                 string country = await featureToggle.GetCountryCodeAsync();
                 bool isWeChatEnabled = featureToggle.ShouldEnableWeChatIcon();
