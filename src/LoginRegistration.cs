@@ -163,11 +163,9 @@ namespace IXVEVO.Omen.Features.Services.Login.Management
 
             JwtSecurityTokenHandler handler = new JwtSecurityTokenHandler();
             // Parse the JWT token
-            HPIDClientConfig hpID = new HPIDClientConfig(HpidLogin.LoginSecC(), true);
-            OCCAuthProvider tr = null;
-
-            tr = new OCCAuthProvider();
-            tr.GetToken();
+            HPIDClientConfig clientConfig = new HPIDClientConfig(HpidLogin.LoginSecC(), true);
+            OCCAuthProvider authProvider = new OCCAuthProvider();
+            authProvider.GetToken();
             CryptUtil cryptUtil = new CryptUtil();
             byte[] key16Bit = cryptUtil.GetDecrypt16bitKey();
             // The stored token is encrypted, so it must be decrypted before parsing. This runs
@@ -175,7 +173,7 @@ namespace IXVEVO.Omen.Features.Services.Login.Management
             jwt = CryptUtil.ConvertToUnsecureString(cryptUtil.DecrptyDataToSecureString(key16Bit, jwt));
             if (string.IsNullOrEmpty(jwt))
             {
-                this.LogInfo($"jwt token empty, return false.");
+                this.LogInfo("jwt token empty, return false.");
                 return false;
             }
 
@@ -201,13 +199,12 @@ namespace IXVEVO.Omen.Features.Services.Login.Management
                     {
                         // The body is empty; the exchange is carried by the auth provider built
                         // from the current token.
-                        string data = "";
-                        HttpRequestBuilder uriPath = hpID.HPIDRequestBuidler(_store.SessionManagementTokenExchangeUrl);
-                        uriPath.AuthProvider = hpID.GetExchangeTokenAuthProvider(tr.GetToken());
-                        var response = HttpRequestHelper.PostData<IsenTokenExchangeResponse>(uriPath, data, out HttpStatusCode statuscode);
+                        HttpRequestBuilder request = clientConfig.HPIDRequestBuidler(_store.SessionManagementTokenExchangeUrl);
+                        request.AuthProvider = clientConfig.GetExchangeTokenAuthProvider(authProvider.GetToken());
+                        var response = HttpRequestHelper.PostData<IsenTokenExchangeResponse>(request, string.Empty, out HttpStatusCode statuscode);
                         if (statuscode == HttpStatusCode.OK)
                         {
-                            tr = new OCCAuthProvider(response.AccessToken, response.RefreshToken);
+                            authProvider = new OCCAuthProvider(response.AccessToken, response.RefreshToken);
 
                             this.LogInfo($"Successfully Exchanged the ISEN token with HPID token, status:{statuscode}.");
                             // The client id is recorded only after a successful exchange, and it
@@ -224,14 +221,13 @@ namespace IXVEVO.Omen.Features.Services.Login.Management
                 {
                     // A token that cannot be parsed is still sent for exchange, the same as an
                     // unexpected issuer.
-                    this.LogInfo($"Cannot identify token Issuer. Still Attempt to exchange for HPBP token.");
-                    string data = "";
-                    HttpRequestBuilder uriPath = hpID.HPIDRequestBuidler(_store.SessionManagementTokenExchangeUrl);
-                    uriPath.AuthProvider = hpID.GetExchangeTokenAuthProvider(tr.GetToken());
-                    var response = HttpRequestHelper.PostData<IsenTokenExchangeResponse>(uriPath, data, out HttpStatusCode statuscode);
+                    this.LogInfo("Cannot identify token Issuer. Still Attempt to exchange for HPBP token.");
+                    HttpRequestBuilder request = clientConfig.HPIDRequestBuidler(_store.SessionManagementTokenExchangeUrl);
+                    request.AuthProvider = clientConfig.GetExchangeTokenAuthProvider(authProvider.GetToken());
+                    var response = HttpRequestHelper.PostData<IsenTokenExchangeResponse>(request, string.Empty, out HttpStatusCode statuscode);
                     if (statuscode == HttpStatusCode.OK)
                     {
-                        tr = new OCCAuthProvider(response.AccessToken, response.RefreshToken);
+                        authProvider = new OCCAuthProvider(response.AccessToken, response.RefreshToken);
 
                         this.LogInfo($"Successfully Exchanged the ISEN token with HPID token, status:{statuscode}.");
                         IdentifyClientId(response.AccessToken);
