@@ -155,7 +155,7 @@ namespace IXVEVO.Omen.Features.Services.Login.Management.Utilities
                         bool emailMatch = Regex.IsMatch(value, EmailRegEx);
                         bool noTwoPeriodInARow = !Regex.IsMatch(value, TwoPeriodsRegEx);
                         bool emailAddressLengthIs254OrLess = value.Length <= 254;
-                        bool doesNotEndWithHypen = !Regex.IsMatch(value, DomainEndsWithHyphenRegex);
+                        bool doesNotEndWithHyphen = !Regex.IsMatch(value, DomainEndsWithHyphenRegex);
                         bool doesNotStartWithHyphen = !Regex.IsMatch(value, DomainStartsWithHyphenRegex);
 
                         // The backend error takes precedence even over a well-formed address.
@@ -163,7 +163,7 @@ namespace IXVEVO.Omen.Features.Services.Login.Management.Utilities
                         {
                             return EmailBackendError;
                         }
-                        else if (emailMatch && noTwoPeriodInARow && emailAddressLengthIs254OrLess && doesNotEndWithHypen && doesNotStartWithHyphen)
+                        else if (emailMatch && noTwoPeriodInARow && emailAddressLengthIs254OrLess && doesNotEndWithHyphen && doesNotStartWithHyphen)
                         {
                             return string.Empty;
                         }
